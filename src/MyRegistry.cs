@@ -193,6 +193,10 @@ namespace UtilLibrary
 			RegistryKey	reg_key = Registry.LocalMachine ;
 			reg_key = reg_key.OpenSubKey(strPath) ;
 			object varValue = reg_key != null ? reg_key.GetValue(strKey) : null;
+			if (reg_key != null)
+			{
+				reg_key.Close();
+			}
 			string strValue = "";
 
 			if (varValue != null)
@@ -243,6 +247,7 @@ namespace UtilLibrary
 			RegistryKey	reg_key = Registry.LocalMachine ;
 			reg_key = reg_key.CreateSubKey(strPath) ;
 			reg_key.SetValue(strKey, strValue, RegistryValueKind.String);
+			reg_key.Close();
 		}
 
 		/// <summary>
@@ -254,6 +259,10 @@ namespace UtilLibrary
 			RegistryKey	reg_key = Registry.LocalMachine ;
 			reg_key = reg_key.OpenSubKey(strPath) ;
 			object varValue = reg_key != null ? reg_key.GetValue(strKey) : null;
+			if (reg_key != null)
+			{
+				reg_key.Close();
+			}
 			string strValue = "";
 
 			if (varValue != null)
