@@ -190,8 +190,7 @@ namespace UtilLibrary
 		/// </summary>
 		public static string S_GetWorkPathRegistry(string strPath, string strKey, bool bAttachUserName)
 		{
-			RegistryKey	reg_key = Registry.LocalMachine ;
-			reg_key = reg_key.OpenSubKey(strPath) ;
+			RegistryKey	reg_key = Registry.LocalMachine.OpenSubKey(strPath) ;
 			object varValue = reg_key != null ? reg_key.GetValue(strKey) : null;
 			if (reg_key != null)
 			{
@@ -244,8 +243,7 @@ namespace UtilLibrary
 		/// </summary>
 		public static void S_SetRegistry(string strPath, string strKey, string strValue)
 		{
-			RegistryKey	reg_key = Registry.LocalMachine ;
-			reg_key = reg_key.CreateSubKey(strPath) ;
+			RegistryKey	reg_key = Registry.LocalMachine.CreateSubKey(strPath) ;
 			reg_key.SetValue(strKey, strValue, RegistryValueKind.String);
 			reg_key.Close();
 		}
@@ -256,8 +254,7 @@ namespace UtilLibrary
 		/// </summary>
 		public static string S_GetRegistry(string strPath, string strKey, bool bAttachUserName)
 		{
-			RegistryKey	reg_key = Registry.LocalMachine ;
-			reg_key = reg_key.OpenSubKey(strPath) ;
+			RegistryKey	reg_key = Registry.LocalMachine.OpenSubKey(strPath) ;
 			object varValue = reg_key != null ? reg_key.GetValue(strKey) : null;
 			if (reg_key != null)
 			{
