@@ -134,7 +134,7 @@ namespace UtilLibrary
 			}
 		}
 
-		// ArcGIS Regdistry
+		// ArcGIS Registry
 		public static string ArcHome
 		{ 
 			get 
