@@ -191,9 +191,10 @@ namespace UtilLibrary
 		public static string S_GetWorkPathRegistry(string strPath, string strKey, bool bAttachUserName)
 		{
 			RegistryKey	reg_key = Registry.LocalMachine.OpenSubKey(strPath) ;
-			object varValue = reg_key != null ? reg_key.GetValue(strKey) : null;
+			object varValue = null;
 			if (reg_key != null)
 			{
+				varValue = reg_key.GetValue(strKey);
 				reg_key.Close();
 			}
 			string strValue = "";
@@ -255,9 +256,10 @@ namespace UtilLibrary
 		public static string S_GetRegistry(string strPath, string strKey, bool bAttachUserName)
 		{
 			RegistryKey	reg_key = Registry.LocalMachine.OpenSubKey(strPath) ;
-			object varValue = reg_key != null ? reg_key.GetValue(strKey) : null;
+			object varValue = null;
 			if (reg_key != null)
 			{
+				varValue = reg_key.GetValue(strKey);
 				reg_key.Close();
 			}
 			string strValue = "";
